@@ -1,0 +1,11 @@
+using UnionAssets.FLE;
+
+
+
+/// <summary>
+/// Selects a small thumbnail or the full-size photo.
+/// </summary>
+public enum AN_CameraCaptureType  {
+	Thumbnail,
+	FullSizePhoto
+}

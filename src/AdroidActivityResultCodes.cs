@@ -1,0 +1,12 @@
+using UnionAssets.FLE;
+
+
+
+/// <summary>
+/// RESULT_OK is -1 and canceled is 0, so zero is not success.
+/// </summary>
+public enum AdroidActivityResultCodes  {
+	RESULT_OK =-1,
+	RESULT_CANCELED = 0,
+	RESULT_FIRST_USER = 1
+}
