@@ -208,6 +208,7 @@ public class UImanager : MonoBehaviour {
 
 	public void OnRewardFinish()
 	{
+		OnGiftFinish ();
 	}
 
 	void CheckGoldAagin()
