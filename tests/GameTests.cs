@@ -93,10 +93,12 @@ public class GameTests
 		Assert.NotEqual (colour, Object.FindObjectOfType<Camera> ().backgroundColor);
 		Assert.False (first.gameObject.activeInHierarchy);
 		int ahead = 0;
-		for (var tile = Unit.currentTile; tile.nextMoveTile != null; tile = tile.nextMoveTile.nextTile) {
+		var last = Unit.currentTile;
+		for (; last.nextMoveTile != null; last = last.nextMoveTile.nextTile) {
 			ahead++;
 		}
 		Assert.InRange (ahead, 5, 6);
+		Assert.True (last.tweeners [3].transform.localScale.x < 1f);
 		Assert.Contains ("sound note", Said ());
 		var camera = Object.FindObjectOfType<Camera> ().transform;
 		var start = camera.position;
@@ -323,6 +325,7 @@ public class GameTests
 		Unit.currentTile.size_tile = -1f;
 		Host.Run ("frames 1");
 		Assert.Equal (Unit.currentTile.nextMoveTile.transform, Unit.transform.parent);
+		Assert.True (Unit.currentTile.nextMoveTile.objects [1].gameObject.activeSelf);
 		Assert.Equal (0, GameManager.GAME_SCORE);
 	}
 
