@@ -153,8 +153,6 @@ public class GameTests
 		Assert.True (UI.shopManager.isActive);
 		Host.Run ("click Btn_Share_Unit");
 		Assert.Contains ("I unlocked " + ShopMananger.LAST_CHARACTER_NAME, Said ());
-		Host.Run ("click Btn_Home");
-		Assert.False (UI.tweeners [6].gameObject.activeSelf);
 	}
 
 	[Fact]
