@@ -50,9 +50,9 @@ public class GameTests
 		Host.Run ("frames 40");
 	}
 
-	// Taps as a player would while the unit is on a piece: as many quarter turns as the next tile needs.
 	bool tapped;
 
+	// Taps as a player would while the unit is on a piece: as many quarter turns as the next tile needs.
 	void Steer (int score)
 	{
 		Until (() => {
