@@ -347,6 +347,7 @@ public class UImanager : MonoBehaviour {
 			string url = "https://play.google.com/store/apps/details?id=YOUR_APP_PACKAGE";
 			string message = Localize.LocalizeData_static [8].GetLocalizeString () + ShopMananger.LAST_CHARACTER_NAME + Localize.LocalizeData_static [9].GetLocalizeString () + url;
 			PluginMgr_Android.ShareMedia ("Bridge", message, screenShot);
+			Destroy (screenShot);
 		}
 
 	}
@@ -363,6 +364,7 @@ public class UImanager : MonoBehaviour {
 		string url = "https://play.google.com/store/apps/details?id=YOUR_APP_PACKAGE";
 		string message = Localize.LocalizeData_static[0].GetLocalizeString() + GameManager.GAME_SCORE + Localize.LocalizeData_static[1].GetLocalizeString() + url;
 		PluginMgr_Android.ShareMedia ("Bridge", message, screenShot);
+		Destroy (screenShot);
 
 		
 	}

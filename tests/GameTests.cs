@@ -153,6 +153,7 @@ public class GameTests
 		Assert.True (UI.shopManager.isActive);
 		Host.Run ("click Btn_Share_Unit");
 		Assert.Contains ("I unlocked " + ShopMananger.LAST_CHARACTER_NAME, Said ());
+		Assert.Empty (Texture2D.live);
 	}
 
 	[Fact]
@@ -204,6 +205,7 @@ public class GameTests
 		Host.Run ("frames 40");
 		Host.Run ("click Btn_Share");
 		Assert.Contains ("share Bridge: I crossed " + GameManager.GAME_SCORE + " bridges!", Said ());
+		Assert.Empty (Texture2D.live);
 	}
 
 	[Fact]
