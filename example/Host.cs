@@ -110,9 +110,9 @@ public static class Host
 		return button.tweenTarget;
 	}
 
-	static NGUILabel Label (string name, Transform parent)
+	static UILabel Label (string name, Transform parent)
 	{
-		return Add<NGUILabel> (name, parent);
+		return Add<UILabel> (name, parent);
 	}
 
 	public static void Build ()

@@ -6,7 +6,7 @@ public class UImanager : MonoBehaviour {
 
 	public GameManager gameMananger;
 	public ShopMananger shopManager;
-	public NGUILabel[] labels;
+	public UILabel[] labels;
 	public UISprite[] sprites;
 	public UnitMovement unit;
 	public UITweener[] tweeners;

@@ -52,7 +52,7 @@ public class UISprite : MonoBehaviour
 	public string spriteName;
 }
 
-public class NGUILabel : MonoBehaviour
+public class UILabel : MonoBehaviour
 {
 	public string text = string.Empty;
 }
